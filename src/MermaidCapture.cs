@@ -50,7 +50,7 @@ public class MermaidCapture : MonoBehaviour {
 				GameObject.Find ("t_tyre_2").transform.DORotate (new Vector3 (0, 0, -360), 5, RotateMode.FastBeyond360).SetLoops (-1);
 			}
 			// limit is 8 until liftBtn sets it to 11, so ind1 shows only before the lift is used.
-			if (limit >= 8) {
+			if (limit == 8) {
 				GameObject.Find ("ind1").transform.localScale = new Vector2 (0.5f, 0.5f);
 			}
 			// 11 matches the limit that liftBtn sets.
