@@ -63,7 +63,7 @@ namespace UnityEngine
 			bool received = false;
 			foreach (var c in components.ToArray())
 			{
-				var m = c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+				var m = Engine.Method(c, method);
 				if (m == null) continue;
 				received = true;
 				Engine.Call(c, m, m.GetParameters().Length == 0 ? null : new[] { arg });
@@ -217,21 +217,26 @@ namespace UnityEngine
 		{
 			bool more = false;
 			try { more = r.body.MoveNext(); }
-			catch (Exception e) { log($"{e.GetType().Name}: {e.Message}"); }
+			catch (Exception e) { Report(e); }
 			routines.Remove(r);
 			if (!more) return;
 			r.wake += (r.body.Current as WaitForSeconds)?.seconds ?? 0;
 			routines.Add(r);
 		}
 
-		static void Call(object target, string method) =>
-			Call(target, target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic), null);
+		/// <summary>The named method of the script, public or private.</summary>
+		internal static MethodInfo Method(object target, string name) =>
+			target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+
+		static void Call(object target, string method) => Call(target, Method(target, method), null);
+
+		static void Report(Exception e) => log($"{e.GetType().Name}: {e.Message}");
 
 		/// <summary>An exception in a script is logged and the game goes on, as in the editor.</summary>
 		internal static void Call(object target, MethodInfo m, object[] args)
 		{
 			try { m?.Invoke(target, args); }
-			catch (TargetInvocationException e) { log($"{e.InnerException.GetType().Name}: {e.InnerException.Message}"); }
+			catch (TargetInvocationException e) { Report(e.InnerException); }
 		}
 	}
 }
