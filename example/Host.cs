@@ -10,10 +10,11 @@ while ((line = Console.ReadLine()) != null) Host.Run(line);
 
 public static class Host
 {
-	/// <summary>A fresh world (kept objects too) with level in it.</summary>
+	/// <summary>A fresh world (kept objects and GameManager too) with level in it.</summary>
 	public static void Start(int level)
 	{
 		foreach (var g in Engine.objects.ToArray()) UnityEngine.Object.Destroy(g);
+		GameManager.Instance = new GameManager ();
 		Input.held = false;
 		Engine.levels = new Action[] { MainMenuLevel, () => Script<RoomScene_2>(true), SurgeryLevel, MermaidCaptureLevel, TruckDriverLevel };
 		Application.LoadLevel(level);
