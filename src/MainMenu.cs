@@ -69,7 +69,7 @@ public class MainMenu : MonoBehaviour {
 		GameObject.Find("fade").transform.GetComponent<SpriteRenderer>().color = new Color32(36,31,31,234);
 		yield return new WaitForSeconds(0.051f);
 		GameObject.Find("fade").transform.GetComponent<SpriteRenderer>().color = new Color32(36,31,31,255);
-		GameObject.Find ("mask").transform.DOMove (new Vector2 (GameObject.Find ("mask").transform.position.x-1, GameObject.Find ("mask").transform.position.x+6), 0.5f).SetDelay(10);
+		GameObject.Find ("mask").transform.DOMove (new Vector2 (GameObject.Find ("mask").transform.position.x-1, GameObject.Find ("mask").transform.position.y+6), 0.5f).SetDelay(10);
 		GameObject.Find ("mask").transform.DOScale (new Vector2 (1, 1), 0.5f).SetDelay(10);
 		// next waits 11 s, past the 10 s delay and 0.5 s length of the mask tweens, then loads the
 		// following build index.

@@ -39,22 +39,28 @@ public class MermaidCapture : MonoBehaviour {
 			{
 				print ("LPC");
 				iTween.MoveTo (GameObject.Find ("cam"), iTween.Hash ("x", limit, "easetype",iTween.EaseType.linear,"speed",2.2f));
-				GameObject.Find ("t_tyre_1").transform.DORotate (new Vector3 (0, 0, -360), 5, RotateMode.FastBeyond360).SetLoops (-1);
-				GameObject.Find ("t_tyre_2").transform.DORotate (new Vector3 (0, 0, 360), 5, RotateMode.FastBeyond360).SetLoops (-1);
+				// The tyres' endless turn starts once a press, not again every frame; release kills it.
+				if (!DOTween.IsTweening (GameObject.Find ("t_tyre_1").transform)) {
+					GameObject.Find ("t_tyre_1").transform.DORotate (new Vector3 (0, 0, -360), 5, RotateMode.FastBeyond360).SetLoops (-1);
+					GameObject.Find ("t_tyre_2").transform.DORotate (new Vector3 (0, 0, 360), 5, RotateMode.FastBeyond360).SetLoops (-1);
+				}
 
 			}
 			if (GameManager.Instance.arrowName=="l") {
 				print ("LP2C");
 				iTween.MoveTo (GameObject.Find ("cam"), iTween.Hash ("x", 0f, "easetype",iTween.EaseType.linear,"speed",2.2f));
-				GameObject.Find ("t_tyre_1").transform.DORotate (new Vector3 (0, 0, 360), 5, RotateMode.FastBeyond360).SetLoops (-1);
-				GameObject.Find ("t_tyre_2").transform.DORotate (new Vector3 (0, 0, -360), 5, RotateMode.FastBeyond360).SetLoops (-1);
+				if (!DOTween.IsTweening (GameObject.Find ("t_tyre_1").transform)) {
+					GameObject.Find ("t_tyre_1").transform.DORotate (new Vector3 (0, 0, 360), 5, RotateMode.FastBeyond360).SetLoops (-1);
+					GameObject.Find ("t_tyre_2").transform.DORotate (new Vector3 (0, 0, -360), 5, RotateMode.FastBeyond360).SetLoops (-1);
+				}
 			}
 			// limit is 8 until liftBtn sets it to 11, so ind1 shows only before the lift is used.
 			if (limit == 8) {
 				GameObject.Find ("ind1").transform.localScale = new Vector2 (0.5f, 0.5f);
 			}
-			// 11 matches the limit that liftBtn sets.
-			if (GameObject.Find ("cam").transform.localPosition.x >= 11/*liftBox*/) 
+			// 11 matches the limit that liftBtn sets. fr sends the bus off and plays both sounds once only,
+			// not again every frame while the camera stays past 11.
+			if (fr && GameObject.Find ("cam").transform.localPosition.x >= 11/*liftBox*/) 
 			{
 				GameObject.Find ("b_bus_close").transform.GetComponent <SpriteRenderer> ().color = new Color (1, 1, 1, 1);
 				GameObject.Find ("b_bus_open").transform.GetComponent <SpriteRenderer> ().color = new Color (1, 1, 1, 0);
@@ -64,22 +70,19 @@ public class MermaidCapture : MonoBehaviour {
 
 				GameObject.Find ("next").transform.DOMoveX(13.5f,0.5f);
 				GameObject.Find ("box").GetComponent<SpriteRenderer>().color = new Color(1,1,1,0);
-				// fr keeps both sounds from restarting every frame while the camera stays past 11.
-				if(fr)
-				{
-					GameObject.Find ("s_0").GetComponent<AudioSource>().Play();
-					fr = false;
-					GameObject.Find ("s_2").GetComponent<AudioSource>().Play();
-				}
+				GameObject.Find ("s_0").GetComponent<AudioSource>().Play();
+				fr = false;
+				GameObject.Find ("s_2").GetComponent<AudioSource>().Play();
 			}
 		}
 		else if (Input.GetMouseButtonUp(0))
 		{
-				// Destroying the iTween stops the camera where it is. Resetting arrowName to
-				// "Arrow-" matches neither direction until a new arrow is chosen.
+				// Destroying the iTween stops the camera where it is; killing the tyres' tweens leaves
+				// them where they are. Resetting arrowName to "Arrow-" matches neither direction until
+				// a new arrow is chosen.
 				Destroy (GameObject.Find ("cam").GetComponent<iTween>());
-				GameObject.Find ("t_tyre_1").transform.DOPause();
-				GameObject.Find ("t_tyre_2").transform.DOPause();
+				GameObject.Find ("t_tyre_1").transform.DOKill();
+				GameObject.Find ("t_tyre_2").transform.DOKill();
 				GameManager.Instance.arrowName="Arrow-";
 		}
 		

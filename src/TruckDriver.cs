@@ -20,23 +20,28 @@ public class TruckDriver : MonoBehaviour {
 			{
 				print ("LPC");
 				iTween.MoveTo (GameObject.Find ("cam"), iTween.Hash ("x", 50,"easetype",iTween.EaseType.linear,"speed",2.2f));
-				GameObject.Find ("b_tyre_1").transform.DORotate (new Vector3 (0, 0, -360), 5, RotateMode.FastBeyond360).SetLoops (-1);
-				GameObject.Find ("b_tyre_2").transform.DORotate (new Vector3 (0, 0, -360), 5, RotateMode.FastBeyond360).SetLoops (-1);
+				// The tyres' endless turn starts once a press, not again every frame; release kills it.
+				if (!DOTween.IsTweening (GameObject.Find ("b_tyre_1").transform)) {
+					GameObject.Find ("b_tyre_1").transform.DORotate (new Vector3 (0, 0, -360), 5, RotateMode.FastBeyond360).SetLoops (-1);
+					GameObject.Find ("b_tyre_2").transform.DORotate (new Vector3 (0, 0, -360), 5, RotateMode.FastBeyond360).SetLoops (-1);
+				}
 			}
 			if (GameManager.Instance.arrowName=="l") {
 				print ("LP2C");
 				iTween.MoveTo (GameObject.Find ("cam"), iTween.Hash ("x", 0f,"easetype",iTween.EaseType.linear,"speed",2.2f));
-				GameObject.Find ("b_tyre_1").transform.DORotate (new Vector3 (0, 0, 360), 5, RotateMode.FastBeyond360).SetLoops (-1);
-				GameObject.Find ("b_tyre_2").transform.DORotate (new Vector3 (0, 0, 360), 5, RotateMode.FastBeyond360).SetLoops (-1);
+				if (!DOTween.IsTweening (GameObject.Find ("b_tyre_1").transform)) {
+					GameObject.Find ("b_tyre_1").transform.DORotate (new Vector3 (0, 0, 360), 5, RotateMode.FastBeyond360).SetLoops (-1);
+					GameObject.Find ("b_tyre_2").transform.DORotate (new Vector3 (0, 0, 360), 5, RotateMode.FastBeyond360).SetLoops (-1);
+				}
 			}
 		}
 		else if (Input.GetMouseButtonUp(0))
 		{
-			// Destroying the camera's iTween stops it mid-move. "Arrow-" matches neither
-			// direction.
+			// Destroying the camera's iTween stops it mid-move; killing the tyres' tweens leaves them
+			// where they are. "Arrow-" matches neither direction.
 			Destroy (GameObject.Find ("cam").GetComponent<iTween>());
-			GameObject.Find ("b_tyre_1").transform.DOPause();
-			GameObject.Find ("b_tyre_2").transform.DOPause();
+			GameObject.Find ("b_tyre_1").transform.DOKill();
+			GameObject.Find ("b_tyre_2").transform.DOKill();
 			GameManager.Instance.arrowName="Arrow-";
 		}
 	}

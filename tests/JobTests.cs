@@ -197,7 +197,8 @@ public class JobTests
 	{
 		Play(3, "wait 0.1", "send right OnMouseDown", "hold", "wait 1");
 		Assert.InRange(Of("cam").position.x, 2.0f, 2.3f);
-		Assert.NotEqual(0, Of("t_tyre_1").eulerAngles.z);
+		// One turn of 5 s (OutQuad) from the first held frame, not a new tween each frame.
+		Assert.InRange(Of("t_tyre_1").eulerAngles.z, -135, -125);
 		Assert.NotEqual(0, Of("t_tyre_2").eulerAngles.z);
 		Assert.Equal(0.5f, Of("ind1").localScale.x);
 		Run("wait 5");
@@ -246,7 +247,8 @@ public class JobTests
 		GameObject.Find("s_0").GetComponent<AudioSource>().Stop();
 		Run("wait 0.1");
 		Assert.False(Playing("s_0"));
-		Run("release", "wait 7.1");
+		// Held on, the bus still reaches 25 on time: its tweens are made once, not every frame.
+		Run("wait 7.1");
 		Assert.Equal(25, Of("b_bus_close").position.x);
 		Assert.NotEqual(0, Of("b_tyre_1").eulerAngles.z);
 		Assert.Equal(13.5f, Of("next").position.x);
@@ -257,7 +259,8 @@ public class JobTests
 	{
 		Play(4, "wait 0.1", "send right OnMouseDown", "hold", "wait 23");
 		Assert.Equal(50, Of("cam").position.x);
-		Assert.NotEqual(0, Of("b_tyre_1").eulerAngles.z);
+		// Still turning, one turn each 5 s: 23 s in, the fifth turn is at about -301.
+		Assert.InRange(Of("b_tyre_1").eulerAngles.z, -310, -290);
 		Assert.Equal(Of("b_tyre_1").eulerAngles.z, Of("b_tyre_2").eulerAngles.z);
 		Run("send left OnMouseDown", "wait 1", "release", "wait 0.02");
 		Assert.InRange(Of("cam").position.x, 47.5f, 48);

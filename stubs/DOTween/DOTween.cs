@@ -1,5 +1,5 @@
 // Stand-in for DOTween (DG.Tweening), not its code: tweens of a Transform's position, angles and scale that the
-// engine stand-in steps each frame, with their delay, ease, loops, OnComplete and DOPause.
+// engine stand-in steps each frame, with their delay, ease, loops, OnComplete, IsTweening and DOKill.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -18,7 +18,6 @@ namespace DG.Tweening
 		internal Vector3 end;
 		internal RotateMode? mode;
 		internal float duration;
-		internal bool paused;
 		float delay, elapsed;
 		int loops = 1;
 		Ease ease = Ease.OutQuad;
@@ -35,7 +34,6 @@ namespace DG.Tweening
 		internal bool Step(float dt)
 		{
 			if (target.destroyed) return false;
-			if (paused) return true;
 			elapsed += dt;
 			float t = elapsed - delay;
 			if (t < 0) return true;
@@ -106,11 +104,10 @@ namespace DG.Tweening
 		public static Tween DOScale(this Transform t, Vector3 end, float duration) =>
 			To(t, () => t.localScale, v => t.localScale = v, end, duration);
 
-		/// <summary>Holds every tween of this transform where it is.</summary>
-		public static void DOPause(this Transform t)
-		{
-			foreach (var tween in tweens)
-				if (tween.target == t) tween.paused = true;
-		}
+		/// <summary>Whether a tween of this target is there, running or not yet started.</summary>
+		public static bool IsTweening(object target) => tweens.Exists(t => t.target == target);
+
+		/// <summary>Ends every tween of this transform, leaving it where it is.</summary>
+		public static void DOKill(this Transform t) => tweens.RemoveAll(tween => tween.target == t);
 	}
 }
