@@ -60,7 +60,7 @@ public class MermaidCapture : MonoBehaviour {
 			}
 			// 11 matches the limit that liftBtn sets. fr sends the bus off and plays both sounds once only,
 			// not again every frame while the camera stays past 11.
-			if (fr && GameObject.Find ("cam").transform.localPosition.x >= 11/*liftBox*/) 
+			if (fr && GameObject.Find ("cam").transform.localPosition.x >= 11) 
 			{
 				GameObject.Find ("b_bus_close").transform.GetComponent <SpriteRenderer> ().color = new Color (1, 1, 1, 1);
 				GameObject.Find ("b_bus_open").transform.GetComponent <SpriteRenderer> ().color = new Color (1, 1, 1, 0);
